@@ -329,8 +329,7 @@ public class CharacterController : MonoBehaviour
         else if (playerId == 1)
         {
             // Player two's give and take mirrors player one's, with its joystick button and
-            // characterTwo's HUD image. Unlike player one, it spawns no deliveryVFX on the final
-            // delivery.
+            // characterTwo's HUD image.
             if (Input.GetKeyDown(KeyCode.Joystick2Button4))
             {
                 if (toolInteractingName.Count != 0)
@@ -354,6 +353,7 @@ public class CharacterController : MonoBehaviour
                                                     manager.mainCanvas.characterTwoImage.sprite = manager.mainCanvas.blank.sprite;
                                                     toolsInteracting[i].GetComponent<Tools>().weaponInIt = weapon;
                                                     toolsInteracting[i].GetComponent<Tools>().Points();
+                                                    Instantiate(deliveryVFX, gameObject.transform.position, Quaternion.identity);
                                                     Destroy(weapon.gameObject);
                                                     weapon = null;
                                                     gWeapon = null;
@@ -895,9 +895,8 @@ public class CharacterController : MonoBehaviour
             animator.SetBool("isGrabbing", false);
         }
 
-        // In dummy mode, the animator's weapon-type flag is set from the name of the weapon
-        // sitting in each overlapping station. Names are compared exactly, so a name such as
-        // "SwordRusty(Clone)" would match nothing.
+        // In dummy mode, the animator's weapon-type flag is set from the weaponType of the weapon
+        // sitting in each overlapping station, which a "SwordRusty(Clone)" copy keeps.
         if (inDummy == true)
         {
             // The loop uses toolInteractingName.Count as the bound while it indexes
@@ -906,39 +905,39 @@ public class CharacterController : MonoBehaviour
             {
                 if (toolsInteracting[t].GetComponent<Tools>().weaponInIt != null)
                 {
-                    if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.name.ToString() == "SwordRusty")
+                    if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.GetComponent<Weapon>().weaponType.ToString() == "SwordRusty")
                     {
                         animator.SetBool("isSword", true);
                     }
-                    else if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.name.ToString() == "SwordBroken")
+                    else if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.GetComponent<Weapon>().weaponType.ToString() == "SwordBroken")
                     {
                         animator.SetBool("isSword", true);
                     }
-                    else if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.name.ToString() == "MagicStaffBrokenHandle")
+                    else if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.GetComponent<Weapon>().weaponType.ToString() == "MagicStaffBrokenHandle")
                     {
                         animator.SetBool("isStaff", true);
                     }
-                    else if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.name.ToString() == "MagicStaffBrokenCrystal")
+                    else if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.GetComponent<Weapon>().weaponType.ToString() == "MagicStaffBrokenCrystal")
                     {
                         animator.SetBool("isStaff", true);
                     }
-                    else if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.name.ToString() == "MagicOrbLow")
+                    else if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.GetComponent<Weapon>().weaponType.ToString() == "MagicOrbLow")
                     {
                         animator.SetBool("isOrb", true);
                     }
-                    else if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.name.ToString() == "MagicOrbBroken")
+                    else if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.GetComponent<Weapon>().weaponType.ToString() == "MagicOrbBroken")
                     {
                         animator.SetBool("isOrb", true);
                     }
-                    else if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.name.ToString() == "GatlingBroken")
+                    else if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.GetComponent<Weapon>().weaponType.ToString() == "GatlingBroken")
                     {
                         animator.SetBool("isGatling", true);
                     }
-                    else if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.name.ToString() == "BlunderbussBrokenHandle")
+                    else if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.GetComponent<Weapon>().weaponType.ToString() == "BlunderbussBrokenHandle")
                     {
                         animator.SetBool("isBlunder", true);
                     }
-                    else if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.name.ToString() == "BlunderbussBrokenBarrel")
+                    else if (toolsInteracting[t].GetComponent<Tools>().weaponInIt.GetComponent<Weapon>().weaponType.ToString() == "BlunderbussBrokenBarrel")
                     {
                         animator.SetBool("isBlunder", true);
                     }
