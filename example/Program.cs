@@ -13,11 +13,7 @@ public static class Program
 {
     public static void Main()
     {
-        Scenes.Register();
-        SceneManager.LoadScene("StartingScene");
-        // The first frame loads the scene, the second starts its scripts.
-        Host.Frame();
-        Host.Frame();
+        Scenes.Start();
         Print();
         string line;
         while (!Host.hasQuit && (line = Console.ReadLine()) != null)
@@ -82,7 +78,7 @@ public static class Program
                 Console.WriteLine("  " + gameObject.name + " at " + Where(gameObject) + (character.weapon != null ? " holds " + character.weapon.name : "")
                     + " [" + string.Join(" ", flags.Where(animator.GetBool)) + "]");
             }
-            else if (weapon != null && gameObject.transform.parent == null)
+            else if (weapon != null)
             {
                 Console.WriteLine("  " + gameObject.name + " at " + Where(gameObject) + " needs " + weapon.tollsToUse[weapon.arrayPosition]
                     + ", sprite " + weapon.weaponToRepairTheSprite.GetComponent<SpriteRenderer>().sprite);

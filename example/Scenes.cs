@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
@@ -29,11 +30,18 @@ public static class Scenes
 
     static readonly Vector3 origin = new Vector3(0, 0, 0);
 
-    public static void Register()
+    /// <summary>
+    /// Registers the three scenes and starts the game in StartingScene, as the engine does.
+    /// </summary>
+    public static void Start()
     {
         Host.RegisterScene("StartingScene", StartingScene);
         Host.RegisterScene("Level", Level);
         Host.RegisterScene("GameOver", GameOverScene);
+        SceneManager.LoadScene("StartingScene");
+        // The first frame loads the scene, the second starts its scripts.
+        Host.Frame();
+        Host.Frame();
     }
 
     /// <summary>

@@ -159,13 +159,9 @@ public class JobTests
     [Fact]
     public void WorkingAStationAdvancesTheWeaponAndQTakesItBack()
     {
-        Manager manager = Play.Level(1);
-        CharacterController one = manager.characterOne;
-        Weapon weapon = Play.LooseWeapon();
-        Play.Grab(one, weapon);
-        Tools station = Play.NextStation(weapon);
-        Play.Go(one, station.transform.position);
-        Play.Keys(KeyCode.Q);
+        CharacterController one = Play.Holding(1, 0, out Weapon weapon);
+        Manager manager = Manager.instance;
+        Tools station = Play.Give(one);
         Assert.Same(weapon.gameObject, station.weaponInIt);
         Assert.True(station.isInSickMode);
         Assert.Contains(station.keybind, new[] { "F", "C", "U", "K" });
@@ -186,10 +182,8 @@ public class JobTests
     [Fact]
     public void AStationThatIsNotTheNextToolIgnoresTheWeapon()
     {
-        Manager manager = Play.Level(1);
-        CharacterController one = manager.characterOne;
-        Weapon weapon = Play.LooseWeapon();
-        Play.Grab(one, weapon);
+        CharacterController one = Play.Holding(1, 0, out Weapon weapon);
+        Manager manager = Manager.instance;
         Tools delivery = Play.Station("ConveyorBelt");
         Play.Go(one, delivery.transform.position);
         Play.Keys(KeyCode.Q);
@@ -201,13 +195,8 @@ public class JobTests
     [Fact]
     public void AWrongKeyDoesNotCount()
     {
-        Manager manager = Play.Level(1);
-        CharacterController one = manager.characterOne;
-        Weapon weapon = Play.LooseWeapon();
-        Play.Grab(one, weapon);
-        Tools station = Play.NextStation(weapon);
-        Play.Go(one, station.transform.position);
-        Play.Keys(KeyCode.Q);
+        CharacterController one = Play.Holding(1, 0, out Weapon weapon);
+        Tools station = Play.Give(one);
         string wrong = new[] { "F", "C", "U", "K" }.First(key => key != station.keybind);
         Play.Keys(Play.WorkKey(one, wrong));
         Assert.Equal(3, station.timeToPress);
@@ -217,10 +206,7 @@ public class JobTests
     [Fact]
     public void TheRepairedSpriteAppearsAtTheThirdFromLastStep()
     {
-        Manager manager = Play.Level(1);
-        CharacterController one = manager.characterOne;
-        Weapon weapon = Play.LooseWeapon();
-        Play.Grab(one, weapon);
+        CharacterController one = Play.Holding(1, 0, out Weapon weapon);
         SpriteRenderer look = weapon.weaponToRepairTheSprite.GetComponent<SpriteRenderer>();
         Play.WorkUntil(one, weapon.tollsToUse.Length - 3);
         Assert.Equal(weapon.weaponType.ToString(), look.sprite.name);
@@ -231,19 +217,13 @@ public class JobTests
     [Fact]
     public void TheDummyLocksTheCharacterFiresAndGivesTheWeaponBack()
     {
-        Manager manager = Play.Level(1);
-        CharacterController one = manager.characterOne;
-        Weapon weapon = Play.LooseWeapon();
-        Play.Grab(one, weapon);
+        CharacterController one = Play.Holding(1, 0, out Weapon weapon);
         Play.WorkUntil(one, weapon.tollsToUse.Length - 2);
-        Tools dummy = Play.NextStation(weapon);
-        Play.Go(one, dummy.transform.position);
-        Play.Keys(KeyCode.Q);
+        Tools dummy = Play.Give(one);
         Assert.Equal(15, one.gameObject.layer);
         Assert.False(one.canMove);
         Assert.True(one.inDummy);
-        string flag = weapon.weaponType.ToString().StartsWith("Sword") ? "isSword" : weapon.weaponType.ToString().StartsWith("MagicStaff") ? "isStaff"
-            : weapon.weaponType.ToString().StartsWith("MagicOrb") ? "isOrb" : weapon.weaponType.ToString().StartsWith("Gatling") ? "isGatling" : "isBlunder";
+        string flag = "is" + new[] { "Sword", "Staff", "Orb", "Gatling", "Blunder" }.First(kind => weapon.weaponType.ToString().Contains(kind));
         Animator animator = one.GetComponent<Animator>();
         Assert.True(animator.GetBool(flag));
         Play.Keys(KeyCode.E);
@@ -269,16 +249,12 @@ public class JobTests
     [InlineData(1)]
     public void DeliveryScoresHealsPlaysItsEffectAndFreesTheStation(int playerId)
     {
-        Manager manager = Play.Level(2);
+        CharacterController player = Play.Holding(2, playerId, out Weapon weapon);
+        Manager manager = Manager.instance;
         manager.sM.amount = 0;
         manager.sM.health = 50;
-        CharacterController player = playerId == 0 ? manager.characterOne : manager.characterTwo;
-        Weapon weapon = Play.LooseWeapon();
-        Play.Grab(player, weapon);
         Play.WorkUntil(player, weapon.tollsToUse.Length - 1);
-        Tools delivery = Play.NextStation(weapon);
-        Play.Go(player, delivery.transform.position);
-        Play.Keys(Play.GiveKey(player));
+        Tools delivery = Play.Give(player);
         Assert.Equal(weapon.points, manager.score);
         Assert.Equal(50 + weapon.healthGain, manager.sM.health);
         Assert.Equal(1, Play.Count("DeliveryVFX(Clone)"));
@@ -312,10 +288,8 @@ public class JobTests
     [Fact]
     public void DeathByAShotReleasesTheWeaponAndRespawns()
     {
-        Manager manager = Play.Level(1);
-        CharacterController one = manager.characterOne;
-        Weapon weapon = Play.LooseWeapon();
-        Play.Grab(one, weapon);
+        CharacterController one = Play.Holding(1, 0, out Weapon weapon);
+        Manager manager = Manager.instance;
         one.DieFromBullet();
         Host.Frame();
         Assert.True(one == null);
@@ -347,10 +321,8 @@ public class JobTests
     [Fact]
     public void HudRefreshShowsTheNextToolOrBlank()
     {
-        Manager manager = Play.Level(2);
-        MainCanvas canvas = manager.mainCanvas;
-        Weapon weapon = Play.LooseWeapon();
-        Play.Grab(manager.characterOne, weapon);
+        Play.Holding(2, 0, out Weapon weapon);
+        MainCanvas canvas = Manager.instance.mainCanvas;
         canvas.characterOneImage.sprite = null;
         canvas.checkPlayerOne();
         Assert.Equal(weapon.tollsToUse[0].ToString(), canvas.characterOneImage.sprite.name);

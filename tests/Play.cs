@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -15,10 +14,7 @@ static class Play
     {
         Host.Reset();
         Manager.instance = null;
-        Scenes.Register();
-        SceneManager.LoadScene("StartingScene");
-        Host.Frame();
-        Host.Frame();
+        Scenes.Start();
     }
 
     /// <summary>
@@ -31,6 +27,18 @@ static class Play
         Keys(players == 1 ? KeyCode.L : KeyCode.R);
         Wait(0.2);
         return Manager.instance;
+    }
+
+    /// <summary>
+    /// A game of one or two players in which the given player holds the first weapon.
+    /// </summary>
+    public static CharacterController Holding(int players, int playerId, out Weapon weapon)
+    {
+        Manager manager = Level(players);
+        CharacterController character = playerId == 0 ? manager.characterOne : manager.characterTwo;
+        weapon = LooseWeapon();
+        Grab(character, weapon);
+        return character;
     }
 
     public static void Keys(params KeyCode[] keys)
@@ -107,13 +115,22 @@ static class Play
     }
 
     /// <summary>
-    /// Hands the carried weapon to the station of its next tool and works it to the end.
+    /// Hands the carried weapon to the station of its next tool.
     /// </summary>
-    public static Tools Work(CharacterController character)
+    public static Tools Give(CharacterController character)
     {
         Tools station = NextStation(character.gWeapon);
         Go(character, station.transform.position);
         Keys(GiveKey(character));
+        return station;
+    }
+
+    /// <summary>
+    /// Hands the carried weapon to the station of its next tool and works it to the end.
+    /// </summary>
+    public static Tools Work(CharacterController character)
+    {
+        Tools station = Give(character);
         while (station.isInSickMode)
         {
             Keys(WorkKey(character, station.keybind));

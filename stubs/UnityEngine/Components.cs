@@ -5,14 +5,13 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     /// <summary>
-    /// An axis-aligned box at the transform's position plus center. It takes no part in physics:
+    /// An axis-aligned box around the transform's position. It takes no part in physics:
     /// the frame loop only reports trigger overlaps.
     /// </summary>
     public class Collider : Component
     {
         public bool enabled = true;
         public bool isTrigger;
-        public Vector3 center;
         public Vector3 size = new Vector3(1, 1, 1);
     }
 
