@@ -68,10 +68,10 @@ namespace UnityEngine
         /// </summary>
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject root = original as GameObject ?? ((Component)(Object)original).gameObject;
+            GameObject root = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject copy = CloneHierarchy(root, null, map);
-            foreach (var pair in map.ToList())
+            foreach (var pair in map)
             {
                 if (pair.Key is Component from && !(from is Transform))
                 {
@@ -234,7 +234,7 @@ namespace UnityEngine
         /// </summary>
         public static GameObject Find(string name)
         {
-            return Host.objects.FirstOrDefault(o => o.name == name && !o.destroyed && o.activeInHierarchy);
+            return Host.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
         }
     }
 
