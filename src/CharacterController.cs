@@ -320,6 +320,7 @@ public class CharacterController : MonoBehaviour
 
                                 isGrabbing = true;
                                 animator.SetBool("isGrabbing", true);
+                                break;
                             }
                         }
                     }
@@ -420,6 +421,7 @@ public class CharacterController : MonoBehaviour
 
                                 isGrabbing = true;
                                 animator.SetBool("isGrabbing", true);
+                                break;
                             }
                         }
                     }

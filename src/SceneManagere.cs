@@ -102,9 +102,10 @@ public class SceneManagere : MonoBehaviour
     /// </summary>
     IEnumerator SpawnWeapon()
     {
-        Instantiate(weapons[Random.Range(0, 9)], spawns[Random.Range(0, spawns.Length - 1)].position + new Vector3(Random.Range(-0.3f, randomRange),0,Random.Range(-0.3f , randomRange)), Quaternion.identity);
+        Instantiate(weapons[Random.Range(0, 9)], spawns[Random.Range(0, spawns.Length)].position + new Vector3(Random.Range(-0.3f, randomRange),0,Random.Range(-0.3f , randomRange)), Quaternion.identity);
 
-        if(timer > timeIntervial[arrayCheck].x)
+        // The last stage lasts for the rest of the level.
+        if(arrayCheck < timeIntervial.Length - 1 && timer > timeIntervial[arrayCheck].x)
         {
             arrayCheck++;
             timer = 0;

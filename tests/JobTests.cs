@@ -98,8 +98,11 @@ public class JobTests
         Play.Wait(1);
         Assert.Equal(health - level.amount, level.health);
         Assert.Equal(level.health / manager.health, level.healthBar.fillAmount);
+        level.timeIntervial = new[] { new Vector2(0, 10) };
         Play.Wait(9);
         Assert.Equal(2, Play.All<Weapon>().Length);
+        Play.Wait(10);
+        Assert.Equal(3, Play.All<Weapon>().Length);
         manager.score = 40;
         level.health = 500;
         Host.Frame();
