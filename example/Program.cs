@@ -29,10 +29,7 @@ public static class Program
             }
             else if (words.Length == 2 && words[0] == "wait" && double.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out double seconds))
             {
-                for (int frame = 0; frame < Math.Round(seconds / Host.frameTime) && !Host.hasQuit; frame++)
-                {
-                    Host.Frame();
-                }
+                Host.Wait(seconds);
             }
             else
             {

@@ -74,13 +74,13 @@ public class JobTests
         Assert.True(music.isPlaying);
         Play.Keys(KeyCode.S);
         Play.Keys(KeyCode.L);
-        Play.Wait(0.1);
+        Host.Wait(0.1);
         manager.sM.health = 0;
-        Play.Wait(0.1);
+        Host.Wait(0.1);
         Assert.Same(manager.gameOverClip, music.clip);
         Assert.True(music.isPlaying);
         Play.Keys(KeyCode.R);
-        Play.Wait(0.1);
+        Host.Wait(0.1);
         Assert.Equal("StartingScene", SceneManager.GetActiveScene().name);
         Assert.Same(manager, Manager.instance);
         Assert.Single(Play.All<Manager>());
@@ -95,13 +95,13 @@ public class JobTests
         Weapon first = Play.LooseWeapon();
         Assert.Equal(-6, first.transform.position.x, 0.31);
         float health = level.health;
-        Play.Wait(1);
+        Host.Wait(1);
         Assert.Equal(health - level.amount, level.health);
         Assert.Equal(level.health / manager.health, level.healthBar.fillAmount);
         level.timeIntervial = new[] { new Vector2(0, 10) };
-        Play.Wait(9);
+        Host.Wait(9);
         Assert.Equal(2, Play.All<Weapon>().Length);
-        Play.Wait(10);
+        Host.Wait(10);
         Assert.Equal(3, Play.All<Weapon>().Length);
         manager.score = 40;
         level.health = 500;
@@ -120,7 +120,7 @@ public class JobTests
         CharacterController one = manager.characterOne;
         CharacterController two = manager.characterTwo;
         Host.SetAxis("Horizontal", 1);
-        Play.Wait(1);
+        Host.Wait(1);
         Assert.Equal(5, one.transform.position.x, 0.01);
         Assert.Equal(2, two.transform.position.x, 0.01);
         Animator animator = one.GetComponent<Animator>();
@@ -128,13 +128,13 @@ public class JobTests
         Assert.Equal(1, animator.GetFloat("VelX"));
         Host.SetAxis("Horizontal", 0);
         Host.SetAxis("VerticalTwo", 1);
-        Play.Wait(0.4);
+        Host.Wait(0.4);
         Assert.Equal(2, two.transform.position.z, 0.01);
         Assert.False(animator.GetBool("isMoving"));
         Assert.Equal(1, two.GetComponent<Animator>().GetFloat("VelY"));
         one.canMove = false;
         Host.SetAxis("Horizontal", 1);
-        Play.Wait(0.4);
+        Host.Wait(0.4);
         Assert.Equal(5, one.transform.position.x, 0.01);
     }
 
@@ -283,7 +283,7 @@ public class JobTests
         Host.Frame();
         Assert.True(weapon == null);
         Assert.Equal(health - weapon.healthLoost, manager.sM.health);
-        Play.Wait(manager.respawnTime + 0.2);
+        Host.Wait(manager.respawnTime + 0.2);
         Assert.True(manager.characterOne != null);
         Assert.Equal(0f, manager.characterOne.transform.position.z);
     }
@@ -299,7 +299,7 @@ public class JobTests
         Assert.Null(weapon.transform.parent);
         Assert.True(weapon.ownCollider.enabled);
         Assert.False(weapon.rb.isKinematic);
-        Play.Wait(manager.respawnTime + 0.2);
+        Host.Wait(manager.respawnTime + 0.2);
         Assert.True(manager.characterOne != null);
         Assert.Equal(0f, manager.characterOne.transform.position.x);
     }
@@ -312,7 +312,7 @@ public class JobTests
         Manager manager = Play.Level(players);
         manager.score = 70;
         manager.sM.health = 0;
-        Play.Wait(0.1);
+        Host.Wait(0.1);
         Assert.Equal(players == 1, Shown("One"));
         Assert.Equal(players == 2, Shown("Two"));
         Assert.Equal("70", GameObject.Find("Score").GetComponent<Text>().text);

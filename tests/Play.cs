@@ -25,7 +25,7 @@ static class Play
         Start();
         Keys(KeyCode.S);
         Keys(players == 1 ? KeyCode.L : KeyCode.R);
-        Wait(0.2);
+        Host.Wait(0.2);
         return Manager.instance;
     }
 
@@ -45,14 +45,6 @@ static class Play
     {
         Host.Press(keys);
         Host.Frame();
-    }
-
-    public static void Wait(double seconds)
-    {
-        for (int frame = 0; frame < System.Math.Round(seconds / Host.frameTime); frame++)
-        {
-            Host.Frame();
-        }
     }
 
     public static T[] All<T>()
