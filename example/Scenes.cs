@@ -142,12 +142,11 @@ public static class Scenes
         return gameObject;
     }
 
-    static Collider Box(GameObject gameObject, Vector3 size, bool isTrigger)
+    static void Box(GameObject gameObject, Vector3 size, bool isTrigger)
     {
         Collider collider = gameObject.AddComponent<Collider>();
         collider.size = size;
         collider.isTrigger = isTrigger;
-        return collider;
     }
 
     static Text Label(string name, string text, GameObject parent)
