@@ -312,7 +312,7 @@ public class CharacterController : MonoBehaviour
                                     // instance. It only matches here because this branch runs for
                                     // playerId 0, which is the character registered as
                                     // characterOne.
-                                    if (manager.characterOne.weapon.GetComponent<Weapon>().tollsToUse[manager.characterOne.weapon.GetComponent<Weapon>().arrayPosition].ToString() == manager.mainCanvas.images[t].name.ToString())
+                                    if (manager.characterOne.weapon.GetComponent<Weapon>().tollsToUse[manager.characterOne.weapon.GetComponent<Weapon>().arrayPosition].ToString() == manager.mainCanvas.images[t].name)
                                     {
                                         manager.mainCanvas.characterOneImage.sprite = manager.mainCanvas.images[t];
                                     }
@@ -413,7 +413,7 @@ public class CharacterController : MonoBehaviour
 
                                 for (int t = 0; t < manager.mainCanvas.images.Length; t++)
                                 {
-                                    if (manager.characterTwo.weapon.GetComponent<Weapon>().tollsToUse[manager.characterTwo.weapon.GetComponent<Weapon>().arrayPosition].ToString() == manager.mainCanvas.images[t].name.ToString())
+                                    if (manager.characterTwo.weapon.GetComponent<Weapon>().tollsToUse[manager.characterTwo.weapon.GetComponent<Weapon>().arrayPosition].ToString() == manager.mainCanvas.images[t].name)
                                     {
                                         manager.mainCanvas.characterTwoImage.sprite = manager.mainCanvas.images[t];
                                     }
@@ -460,7 +460,7 @@ public class CharacterController : MonoBehaviour
                                     {
                                         for (int z = 0; z < interactionVFXs.Length; z++)
                                         {
-                                            if (interactionVFXs[z].name.ToString() == toolsInteracting[i].GetComponent<Tools>().toolList.ToString())
+                                            if (interactionVFXs[z].name == toolsInteracting[i].GetComponent<Tools>().toolList.ToString())
                                             {
                                                 Instantiate(interactionVFXs[z], toolsInteracting[i].GetComponent<Tools>().weaponPosition.position, Quaternion.identity);
                                             }
@@ -520,7 +520,7 @@ public class CharacterController : MonoBehaviour
                                     {
                                         for (int z = 0; z < interactionVFXs.Length; z++)
                                         {
-                                            if (interactionVFXs[z].name.ToString() == toolsInteracting[i].GetComponent<Tools>().toolList.ToString())
+                                            if (interactionVFXs[z].name == toolsInteracting[i].GetComponent<Tools>().toolList.ToString())
                                             {
                                                 Instantiate(interactionVFXs[z], toolsInteracting[i].GetComponent<Tools>().weaponPosition.position, Quaternion.identity);
                                             }
@@ -574,7 +574,7 @@ public class CharacterController : MonoBehaviour
                                     {
                                         for (int z = 0; z < interactionVFXs.Length; z++)
                                         {
-                                            if (interactionVFXs[z].name.ToString() == toolsInteracting[i].GetComponent<Tools>().toolList.ToString())
+                                            if (interactionVFXs[z].name == toolsInteracting[i].GetComponent<Tools>().toolList.ToString())
                                             {
                                                 Instantiate(interactionVFXs[z], toolsInteracting[i].GetComponent<Tools>().weaponPosition.position, Quaternion.identity);
                                             }
@@ -628,7 +628,7 @@ public class CharacterController : MonoBehaviour
                                     {
                                         for (int z = 0; z < interactionVFXs.Length; z++)
                                         {
-                                            if (interactionVFXs[z].name.ToString() == toolsInteracting[i].GetComponent<Tools>().toolList.ToString())
+                                            if (interactionVFXs[z].name == toolsInteracting[i].GetComponent<Tools>().toolList.ToString())
                                             {
                                                 Instantiate(interactionVFXs[z], toolsInteracting[i].GetComponent<Tools>().weaponPosition.position, Quaternion.identity);
                                             }
@@ -685,7 +685,7 @@ public class CharacterController : MonoBehaviour
                                     {
                                         for (int z = 0; z < interactionVFXs.Length; z++)
                                         {
-                                            if (interactionVFXs[z].name.ToString() == toolsInteracting[i].GetComponent<Tools>().toolList.ToString())
+                                            if (interactionVFXs[z].name == toolsInteracting[i].GetComponent<Tools>().toolList.ToString())
                                             {
                                                 Instantiate(interactionVFXs[z], toolsInteracting[i].GetComponent<Tools>().weaponPosition.position, Quaternion.identity);
                                             }
@@ -742,7 +742,7 @@ public class CharacterController : MonoBehaviour
                                     {
                                         for (int z = 0; z < interactionVFXs.Length; z++)
                                         {
-                                            if (interactionVFXs[z].name.ToString() == toolsInteracting[i].GetComponent<Tools>().toolList.ToString())
+                                            if (interactionVFXs[z].name == toolsInteracting[i].GetComponent<Tools>().toolList.ToString())
                                             {
                                                 Instantiate(interactionVFXs[z], toolsInteracting[i].GetComponent<Tools>().weaponPosition.position, Quaternion.identity);
                                             }
@@ -796,7 +796,7 @@ public class CharacterController : MonoBehaviour
                                     {
                                         for (int z = 0; z < interactionVFXs.Length; z++)
                                         {
-                                            if (interactionVFXs[z].name.ToString() == toolsInteracting[i].GetComponent<Tools>().toolList.ToString())
+                                            if (interactionVFXs[z].name == toolsInteracting[i].GetComponent<Tools>().toolList.ToString())
                                             {
                                                 Instantiate(interactionVFXs[z], toolsInteracting[i].GetComponent<Tools>().weaponPosition.position, Quaternion.identity);
                                             }
@@ -850,7 +850,7 @@ public class CharacterController : MonoBehaviour
                                     {
                                         for (int z = 0; z < interactionVFXs.Length; z++)
                                         {
-                                            if (interactionVFXs[z].name.ToString() == toolsInteracting[i].GetComponent<Tools>().toolList.ToString())
+                                            if (interactionVFXs[z].name == toolsInteracting[i].GetComponent<Tools>().toolList.ToString())
                                             {
                                                 Instantiate(interactionVFXs[z], toolsInteracting[i].GetComponent<Tools>().weaponPosition.position, Quaternion.identity);
                                             }
@@ -1158,7 +1158,7 @@ public class CharacterController : MonoBehaviour
                     gWeapon.ownCollider.enabled = false;
                     for (int i = 0; i < manager.mainCanvas.images.Length; i++)
                     {
-                        if (manager.characterOne.weapon.GetComponent<Weapon>().tollsToUse[manager.characterOne.weapon.GetComponent<Weapon>().arrayPosition].ToString() == manager.mainCanvas.images[i].name.ToString())
+                        if (manager.characterOne.weapon.GetComponent<Weapon>().tollsToUse[manager.characterOne.weapon.GetComponent<Weapon>().arrayPosition].ToString() == manager.mainCanvas.images[i].name)
                         {
                             manager.mainCanvas.characterOneImage.sprite = manager.mainCanvas.images[i];
                         }
@@ -1188,7 +1188,7 @@ public class CharacterController : MonoBehaviour
                     gWeapon.ownCollider.enabled = false;
                     for (int i = 0; i < manager.mainCanvas.images.Length; i++)
                     {
-                        if (manager.characterTwo.weapon.GetComponent<Weapon>().tollsToUse[manager.characterTwo.weapon.GetComponent<Weapon>().arrayPosition].ToString() == manager.mainCanvas.images[i].name.ToString())
+                        if (manager.characterTwo.weapon.GetComponent<Weapon>().tollsToUse[manager.characterTwo.weapon.GetComponent<Weapon>().arrayPosition].ToString() == manager.mainCanvas.images[i].name)
                         {
                             manager.mainCanvas.characterTwoImage.sprite = manager.mainCanvas.images[i];
                         }

@@ -36,7 +36,7 @@ public class MainCanvas : MonoBehaviour
             {
                 // Sprite names must equal the toolsList member names exactly. If none match, the
                 // previous sprite stays on screen.
-                if (manager.characterOne.weapon.GetComponent<Weapon>().tollsToUse[manager.characterOne.weapon.GetComponent<Weapon>().arrayPosition].ToString() == images[x].name.ToString())
+                if (manager.characterOne.weapon.GetComponent<Weapon>().tollsToUse[manager.characterOne.weapon.GetComponent<Weapon>().arrayPosition].ToString() == images[x].name)
                 {
                     characterOneImage.sprite = images[x];
                 }
@@ -57,7 +57,7 @@ public class MainCanvas : MonoBehaviour
         {
             for (int x = 0; x < images.Length; x++)
             {
-                if (manager.characterTwo.weapon.GetComponent<Weapon>().tollsToUse[manager.characterTwo.weapon.GetComponent<Weapon>().arrayPosition].ToString() == images[x].name.ToString())
+                if (manager.characterTwo.weapon.GetComponent<Weapon>().tollsToUse[manager.characterTwo.weapon.GetComponent<Weapon>().arrayPosition].ToString() == images[x].name)
                 {
                     characterTwoImage.sprite = images[x];
                 }

@@ -65,7 +65,7 @@ public class Tools : MonoBehaviour
         for (int x = 0; x < images.Length; x++)
         {
             // The prompt sprite is found by matching its name to the chosen key string.
-            if (keybind == images[x].name.ToString())
+            if (keybind == images[x].name)
             {
                 imagePosition.GetComponent<SpriteRenderer>().sprite = images[x];
             }

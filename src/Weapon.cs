@@ -148,7 +148,7 @@ public class Weapon : MonoBehaviour
         for (int x = 0; x < manager.mainCanvas.images.Length; x++)
         {
             // arrayPosition must be below tollsToUse.Length here, or the indexer throws.
-            if (manager.characterOne.weapon.GetComponent<Weapon>().tollsToUse[manager.characterOne.weapon.GetComponent<Weapon>().arrayPosition].ToString() == manager.mainCanvas.images[x].name.ToString())
+            if (manager.characterOne.weapon.GetComponent<Weapon>().tollsToUse[manager.characterOne.weapon.GetComponent<Weapon>().arrayPosition].ToString() == manager.mainCanvas.images[x].name)
             {
                 manager.mainCanvas.characterOneImage.sprite = manager.mainCanvas.images[x];
             }
@@ -191,7 +191,7 @@ public class Weapon : MonoBehaviour
 
         for (int x = 0; x < manager.mainCanvas.images.Length; x++)
         {
-            if (manager.characterTwo.weapon.GetComponent<Weapon>().tollsToUse[manager.characterTwo.weapon.GetComponent<Weapon>().arrayPosition].ToString() == manager.mainCanvas.images[x].name.ToString())
+            if (manager.characterTwo.weapon.GetComponent<Weapon>().tollsToUse[manager.characterTwo.weapon.GetComponent<Weapon>().arrayPosition].ToString() == manager.mainCanvas.images[x].name)
             {
                 manager.mainCanvas.characterTwoImage.sprite = manager.mainCanvas.images[x];
             }
