@@ -235,7 +235,7 @@ public class CharacterController : MonoBehaviour
                                                     // been given the reference and Points() has run.
                                                     // Nulling the fields afterwards stops later frames
                                                     // from touching the destroyed object.
-                                                    Destroy(weapon.gameObject);
+                                                    Destroy(weapon);
                                                     weapon = null;
                                                     gWeapon = null;
                                                     isGrabbing = false;
@@ -355,7 +355,7 @@ public class CharacterController : MonoBehaviour
                                                     toolsInteracting[i].GetComponent<Tools>().weaponInIt = weapon;
                                                     toolsInteracting[i].GetComponent<Tools>().Points();
                                                     Instantiate(deliveryVFX, gameObject.transform.position, Quaternion.identity);
-                                                    Destroy(weapon.gameObject);
+                                                    Destroy(weapon);
                                                     weapon = null;
                                                     gWeapon = null;
                                                     isGrabbing = false;
@@ -454,7 +454,7 @@ public class CharacterController : MonoBehaviour
                                     // at the weapon.
                                     if (inDummy == true)
                                     {
-                                        Instantiate(toolsInteracting[i].GetComponent<Tools>().bulletType, toolsInteracting[i].GetComponent<Tools>().transform.position, Quaternion.identity);
+                                        Instantiate(toolsInteracting[i].GetComponent<Tools>().bulletType, toolsInteracting[i].transform.position, Quaternion.identity);
                                     }
                                     else
                                     {
@@ -514,7 +514,7 @@ public class CharacterController : MonoBehaviour
                                     toolsInteracting[i].GetComponent<Tools>().timeToPress--;
                                     if (inDummy == true)
                                     {
-                                        Instantiate(toolsInteracting[i].GetComponent<Tools>().bulletType, toolsInteracting[i].GetComponent<Tools>().transform.position, Quaternion.identity);
+                                        Instantiate(toolsInteracting[i].GetComponent<Tools>().bulletType, toolsInteracting[i].transform.position, Quaternion.identity);
                                     }
                                     else
                                     {
@@ -568,7 +568,7 @@ public class CharacterController : MonoBehaviour
                                     toolsInteracting[i].GetComponent<Tools>().timeToPress--;
                                     if (inDummy == true)
                                     {
-                                        Instantiate(toolsInteracting[i].GetComponent<Tools>().bulletType, toolsInteracting[i].GetComponent<Tools>().transform.position, Quaternion.identity);
+                                        Instantiate(toolsInteracting[i].GetComponent<Tools>().bulletType, toolsInteracting[i].transform.position, Quaternion.identity);
                                     }
                                     else
                                     {
@@ -622,7 +622,7 @@ public class CharacterController : MonoBehaviour
                                     toolsInteracting[i].GetComponent<Tools>().timeToPress--;
                                     if (inDummy == true)
                                     {
-                                        Instantiate(toolsInteracting[i].GetComponent<Tools>().bulletType, toolsInteracting[i].GetComponent<Tools>().transform.position, Quaternion.identity);
+                                        Instantiate(toolsInteracting[i].GetComponent<Tools>().bulletType, toolsInteracting[i].transform.position, Quaternion.identity);
                                     }
                                     else
                                     {
@@ -679,7 +679,7 @@ public class CharacterController : MonoBehaviour
                                     toolsInteracting[i].GetComponent<Tools>().timeToPress--;
                                     if (inDummy == true)
                                     {
-                                        Instantiate(toolsInteracting[i].GetComponent<Tools>().bulletType, toolsInteracting[i].GetComponent<Tools>().transform.position, Quaternion.identity);
+                                        Instantiate(toolsInteracting[i].GetComponent<Tools>().bulletType, toolsInteracting[i].transform.position, Quaternion.identity);
                                     }
                                     else
                                     {
@@ -736,7 +736,7 @@ public class CharacterController : MonoBehaviour
                                     toolsInteracting[i].GetComponent<Tools>().timeToPress--;
                                     if (inDummy == true)
                                     {
-                                        Instantiate(toolsInteracting[i].GetComponent<Tools>().bulletType, toolsInteracting[i].GetComponent<Tools>().transform.position, Quaternion.identity);
+                                        Instantiate(toolsInteracting[i].GetComponent<Tools>().bulletType, toolsInteracting[i].transform.position, Quaternion.identity);
                                     }
                                     else
                                     {
@@ -790,7 +790,7 @@ public class CharacterController : MonoBehaviour
                                     toolsInteracting[i].GetComponent<Tools>().timeToPress--;
                                     if (inDummy == true)
                                     {
-                                        Instantiate(toolsInteracting[i].GetComponent<Tools>().bulletType, toolsInteracting[i].GetComponent<Tools>().transform.position, Quaternion.identity);
+                                        Instantiate(toolsInteracting[i].GetComponent<Tools>().bulletType, toolsInteracting[i].transform.position, Quaternion.identity);
                                     }
                                     else
                                     {
@@ -844,7 +844,7 @@ public class CharacterController : MonoBehaviour
                                     toolsInteracting[i].GetComponent<Tools>().timeToPress--;
                                     if (inDummy == true)
                                     {
-                                        Instantiate(toolsInteracting[i].GetComponent<Tools>().bulletType, toolsInteracting[i].GetComponent<Tools>().transform.position, Quaternion.identity);
+                                        Instantiate(toolsInteracting[i].GetComponent<Tools>().bulletType, toolsInteracting[i].transform.position, Quaternion.identity);
                                     }
                                     else
                                     {
@@ -1121,17 +1121,17 @@ public class CharacterController : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         if (manager.playerNumber == 1)
         {
-            manager.characterOne = gameObject.GetComponent<CharacterController>();
+            manager.characterOne = this;
         }
         else if (manager.playerNumber == 2)
         {
             if (playerId == 0)
             {
-                manager.characterOne = gameObject.GetComponent<CharacterController>();
+                manager.characterOne = this;
             }
             else if (playerId == 1)
             {
-                manager.characterTwo = gameObject.GetComponent<CharacterController>();
+                manager.characterTwo = this;
             }
         }
     }

@@ -78,7 +78,7 @@ public class Weapon : MonoBehaviour
     void Awake()
     {
         manager = Manager.instance;
-        thisWeapon = this.gameObject.GetComponent<Weapon>();
+        thisWeapon = this;
         ownCollider = this.gameObject.GetComponent<Collider>();
         rb = this.gameObject.GetComponent<Rigidbody>();
     }
