@@ -951,13 +951,9 @@ public class CharacterController : MonoBehaviour
             // Leaving dummy mode clears every weapon-type flag. The flags are set only while
             // inDummy is true, so they stay on until then.
             animator.SetBool("isSword", false);
-            animator.SetBool("isSword", false);
             animator.SetBool("isStaff", false);
-            animator.SetBool("isStaff", false);
-            animator.SetBool("isOrb", false);
             animator.SetBool("isOrb", false);
             animator.SetBool("isGatling", false);
-            animator.SetBool("isBlunder", false);
             animator.SetBool("isBlunder", false);
         }
     }

@@ -197,8 +197,6 @@ public class Weapon : MonoBehaviour
             }
         }
 
-        manager.characterTwo.weapon = this.gameObject;
-
         ownCollider.enabled = false;
         rb.isKinematic = true;
 
