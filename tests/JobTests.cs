@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test for each job in JOBS.md, then the rules the jobs rest on, played through the real
+/// One test for each job the scripts offer, then the rules they rest on, played through the real
 /// scripts in the example's scenes.
 /// </summary>
 public class JobTests
